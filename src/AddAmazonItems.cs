@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour of its own.
+/// </summary>
+public class AddAmazonItems : MonoBehaviour {
+	
+
+
+}

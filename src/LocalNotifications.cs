@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class LocalNotifications : MonoBehaviour
+{
+	private static LocalNotifications m_Instance = null;
+	public static LocalNotifications instance
+	{
+		get { return m_Instance; }
+	}
+	
+	static int notificationID;
+	
+	// Use this for initialization
+	void Awake ()
+	{
+		m_Instance = this;
+	}
+	
+	void Start ()
+	{
+	}
+	
+	//========== IOS ==========//
+	
+	public void RegisterForNotifications()
+	{
+		
+	}
+	
+	//========== ANDROID ==========//
+
+	//CALL this from the game to create the next notification
+	public void CreateNew(int secondsFromNow, string alertText)
+	{
+		
+		//cancel all existing potential notification
+		CancelAll();
+	
+		// Keeps the returned id so CancelAll can remove this notification later.
+		notificationID = Prime31.EtceteraAndroid.scheduleNotification(secondsFromNow, "WBPC", alertText, alertText, "extradata", -1);
+	}
+	
+	//Cancels any scheduled notification
+	public void CancelAll()
+	{
+		// Zero means nothing scheduled, so the cancel call is skipped.
+		if( notificationID != 0)
+		{
+			Prime31.EtceteraAndroid.cancelNotification(notificationID);
+			notificationID = 0;
+		}
+	}
+	
+}
