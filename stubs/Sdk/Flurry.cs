@@ -1,0 +1,17 @@
+// Stand-in for the Flurry ads and analytics plug-in: a MonoBehaviour the host places in the Main scene.
+using UnityEngine;
+
+public class FAAManager : MonoBehaviour
+{
+	public static FAAManager system { get; private set; }
+
+	void Awake()
+	{
+		system = this;
+	}
+
+	public void RemoveAd(int adSpace)
+	{
+		Debug.Log("flurry ad removed: " + adSpace);
+	}
+}

@@ -1,0 +1,43 @@
+// Stand-in for the Tapjoy plug-in: a MonoBehaviour the host places in the Main scene. Placements
+// are available at once.
+using System;
+using UnityEngine;
+
+public class TJManager : MonoBehaviour
+{
+	public static TJManager system { get; private set; }
+
+	public bool isDummy { get { return false; } }
+	public bool isInitialised { get; private set; }
+	public bool isRequestingPlacement { get { return false; } }
+
+	void Awake()
+	{
+		system = this;
+	}
+
+	public void Init()
+	{
+		Debug.Log("tapjoy init");
+		isInitialised = true;
+	}
+
+	public void RequestCurrencyBalance()
+	{
+		Debug.Log("tapjoy currency balance requested");
+	}
+
+	public bool IsPlacementAvailable(string placementName)
+	{
+		return isInitialised;
+	}
+
+	public void RequestPlacement(string placementName, Action<bool, string> onComplete)
+	{
+		Debug.Log("tapjoy placement: " + placementName);
+		if (onComplete != null)
+		{
+			onComplete(true, placementName);
+		}
+	}
+}
