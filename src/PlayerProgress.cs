@@ -1,9 +1,10 @@
 using UnityEngine;
 using System;
-using UnityEngine.UI;
 
 
 public class PlayerProgress : MonoBehaviour {
+
+	public enum PuzzleStatus { UNFINISHED = 1, FINISHED = 2, TIMED_CHALLENGE = 2, PAUSED = 3 }
 
 	public static int firstpuzzleX = 9;
 	public static int firstpuzzleY = 9;

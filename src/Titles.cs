@@ -1,18 +1,10 @@
 using System.Text;
-using DeJigSawServices.REST;
 
-using Utilities;
-using P31RestKit;
-using SimpleJSON;
-using Supersonic.Scripts;
 
-using Soomla;
-using Soomla.Store;
 
 using System.IO;
 
 using UnityEngine;
-using UnityEngine.UI;
 
 public class Titles : MonoBehaviour {
 

@@ -9,7 +9,9 @@ public class Tutorials : UnityEngine.MonoBehaviour
         BUY_COINS,
         OPENED_NEW_SECTIONS,
         ONLY_LOCKED_SECTIONS1,
-        ONLY_LOCKED_SECTIONS2
+        ONLY_LOCKED_SECTIONS2,
+        THREETILES,
+        GRIDMAP_TIP
     }
 
     public enum tutorialstatus

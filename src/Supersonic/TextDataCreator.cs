@@ -506,6 +506,7 @@ public static class TextHandler
 		int languageposition=1;
 		m_Dictionary = new Dictionary<string, string>();
 		m_DictionaryList = new List<Dictionary<string, string>>(1);
+		m_LastDictionary = null;
 		
 		if (file == null) 
 		{ 
@@ -569,6 +570,7 @@ public static class TextHandler
 		int languageposition=1;
 		m_Dictionary = new Dictionary<string, string>();
 		m_DictionaryList = new List<Dictionary<string, string>>(1);
+		m_LastDictionary = null;
 		
 		string[] text = TextUtils.Lines(filetext);
 		

@@ -10,6 +10,11 @@ public class FAAManager : MonoBehaviour
 		system = this;
 	}
 
+	public void LogEvent(string eventName)
+	{
+		Debug.Log("flurry event: " + eventName);
+	}
+
 	public void RemoveAd(int adSpace)
 	{
 		Debug.Log("flurry ad removed: " + adSpace);
