@@ -81,15 +81,15 @@ public static class Commands
 
 	/// <summary>
 	/// Each shown text and button on the screen with its position, then each jigsaw piece in play with the
-	/// point where a touch picks it up.
+	/// point where a touch picks it up and the point where it belongs.
 	/// </summary>
 	public static string Screen()
 	{
 		StringBuilder s = new StringBuilder();
 		foreach (NuiControl c in NuiRoot.Descendants(Example.comp.root))
 		{
-			// Shown, and on the screen: the HUD bars slide off it when they are not in use.
-			if (!c.shown || Math.Abs(c.position.x) > 320f || Math.Abs(c.position.y) > 480f)
+			// Shown, and on the screen or at its edge: the HUD bars slide off it when not in use.
+			if (!c.shown || Math.Abs(c.position.x) > 340f || Math.Abs(c.position.y) > 500f)
 			{
 				continue;
 			}
@@ -108,6 +108,10 @@ public static class Commands
 			}
 		}
 		Grid grid = Grid.comp;
+		if (grid.viewModeAim == 1f && grid.viewMode == 1f)
+		{
+			Map(s, grid);
+		}
 		if (grid.viewModeAim == 0f && grid.jigsawsize > 0 && grid.jigsawpiece[0].pc)
 		{
 			for (int y = 0; y < grid.jigsawsize; y++)
@@ -120,14 +124,59 @@ public static class Commands
 						continue;
 					}
 					// Grid hit-tests 80 units above the piece's centre, in board units, which sit
-					// GridBoxOffset above the screen's.
+					// GridBoxOffset above the screen's. A piece partly off the screen is picked up
+					// by its edge; dragged from there to "home" it lands on its spot.
+					float offset = 80f - grid.GridBoxOffset;
+					float px = Math.Clamp(p.xco, -310f, 310f);
+					float py = Math.Clamp(p.yco + offset, -470f, 470f);
 					s.AppendLine(string.Format(CultureInfo.InvariantCulture,
-						"piece row {0} col {1} rotation {2:F0} {3} at ({4:F0}, {5:F0})",
+						"piece row {0} col {1} rotation {2:F0} {3} at ({4:F0}, {5:F0}) home ({6:F0}, {7:F0})",
 						p.pc.row, p.pc.col, p.rotation, p.lockedonboard ? "placed" : "loose",
-						p.xco, p.yco + 80f - grid.GridBoxOffset));
+						px, py, p.aimxco + px - p.xco, p.aimyco + offset + py - p.yco - offset));
 				}
 			}
 		}
 		return s.ToString();
+	}
+
+	/// <summary>
+	/// The map's rows and columns on the screen, a character an icon: 1 to 5 locked (very easy to
+	/// very hard), o open, p started, # the selected cell's frame, . not shown (finished).
+	/// </summary>
+	static void Map(StringBuilder s, Grid grid)
+	{
+		SuSprite[] icons = FrontEnd.comp.puzzleMapIconSprites;
+		float scale = icons[0].transform.localScale.x;
+		StringBuilder columns = new StringBuilder();
+		for (int x = 0; x < 20; x++)
+		{
+			float cx = icons[x].transform.localPosition.x;
+			if (Math.Abs(cx) <= 320f)
+			{
+				columns.Append(string.Format(CultureInfo.InvariantCulture, " {0}:{1:F0}", (char)('A' + x), cx));
+			}
+		}
+		s.AppendLine("map, column:x of each cell to tap," + columns);
+		for (int y = 0; y < 20; y++)
+		{
+			// Grid hit-tests the upper half of an icon's height, in board units.
+			float cy = icons[y * 20].transform.localPosition.y + 17f * scale + 9.6f - grid.GridBoxOffset;
+			if (Math.Abs(cy) > 480f)
+			{
+				continue;
+			}
+			StringBuilder row = new StringBuilder();
+			for (int x = 0; x < 20; x++)
+			{
+				if (Math.Abs(icons[x].transform.localPosition.x) > 320f)
+				{
+					continue;
+				}
+				SuSprite icon = icons[x + y * 20];
+				int state = Array.IndexOf(FrontEnd.comp.puzzleMapIconSpritesminUV, icon.minUV);
+				row.Append(!icon.gameObject.activeSelf ? '.' : state < 5 ? (char)('1' + state) : "op#"[state - 5]);
+			}
+			s.AppendLine(string.Format(CultureInfo.InvariantCulture, "map row {0,2} at y {1,4:F0}: {2}", y + 1, cy, row));
+		}
 	}
 }

@@ -451,10 +451,10 @@ public class Grid: MonoBehaviour
 		{
 			if (PlayerProgress.IsThisPuzzleLocked(Grid.comp.validGrids[0]) && (!Popup.comp.doingPopup))
 			{
+				// Setting the flag true and then false makes the tip redraw even when it was
+				// already shown.
+				tokenTip.hiddenRecursive=true; // A precaution - IF it is already false, this will force proper re-rendering
 				tokenTip.hiddenRecursive=false;
-				// Setting the flag false and then true makes the tip redraw even when it was
-				// already hidden.
-				tokenTip.hiddenRecursive=true; // A precaution - IF it is already true, this will force proper re-rendering
 				
 				float xco=FrontEnd.comp.puzzleMapIconSprites[Grid.comp.validGrids[0]].transform.localPosition.x;
 				float yco=FrontEnd.comp.puzzleMapIconSprites[Grid.comp.validGrids[0]].transform.localPosition.y;

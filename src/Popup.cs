@@ -157,17 +157,46 @@ public class Popup : MonoBehaviour
 		switch (id)
 		{
 		case popupid.NOT_ENOUGH_COINS:
-			AddButton("getcoinsMess", () => OpenFromThisPopup(popupid.STORE_COINS));
+			bodyText.text = Text("notenoughcoinsMess");
+			AddButton(Text("getcoinsMess"), () => OpenFromThisPopup(popupid.STORE_COINS));
 			break;
 		case popupid.NOT_ENOUGH_TOKENS:
-			AddButton("gettokensMess", () => OpenFromThisPopup(popupid.STORE_TOKENS));
+			bodyText.text = Text("notenoughtokensMess");
+			AddButton(Text("gettokensMess"), () => OpenFromThisPopup(popupid.STORE_TOKENS));
+			if (PlayerProgress.GetNumFreeTokensFromWatchingAd() > 0 && VideoAdCascade.instance.IsVideoAvailable())
+			{
+				AddButton(Text("watchvideoMess"), () =>
+				{
+					processXButtonPress();
+					VideoAdCascade.instance.ShowVideo();
+				});
+			}
+			break;
+		case popupid.STORE_COINS:
+		case popupid.STORE_TOKENS:
+			bool coins = id == popupid.STORE_COINS;
+			int extra = Exchange.comp.ExtraPercentage(coins);
+			if (extra > 0)
+			{
+				bodyText.text = string.Format(Text("extrapercentMess"), extra);
+			}
+			for (int pack = 1; pack <= Exchange.NUMPACKS; pack++)
+			{
+				string productId = Exchange.comp.PackProductId(coins, pack);
+				AddButton(Exchange.comp.PackAmount(coins, pack) + " " + Text(coins ? "coinsMess" : "tokensMess"), () => Exchange.comp.Buy(productId));
+			}
 			break;
 		}
 	}
 
-	void AddButton(string textKey, System.Action action)
+	static string Text(string key)
 	{
-		actionLabels[numButtons].text = Supersonic.TextHandler.GetString(textKey);
+		return Supersonic.TextHandler.GetString(key);
+	}
+
+	void AddButton(string label, System.Action action)
+	{
+		actionLabels[numButtons].text = label;
 		actionButtons[numButtons].hiddenRecursive = false;
 		buttonActions[numButtons] = action;
 		numButtons++;

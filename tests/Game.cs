@@ -1,24 +1,48 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// A fresh start of the game for a test: the engine reset, a new empty data folder, the host's
-/// scenes, and the frames until the start screen is up. Dispose removes the folder.
+/// scenes, and the frames until the start screen is up. Config rows given replace those of the
+/// shipped config before Main starts. Dispose removes the folder.
 /// </summary>
 public class Game : IDisposable
 {
 	public readonly string folder = Path.Combine(Path.GetTempPath(), "jigsaw-test-" + Guid.NewGuid().ToString("N"));
 	public readonly StringWriter log = new StringWriter();
 	readonly TextWriter console = Console.Out;
+	readonly string[] config;
 
-	public Game(int width = 640, int height = 960)
+	public Game(params string[] config)
+	{
+		this.config = config;
+		Console.SetOut(log);
+		Start();
+	}
+
+	void Start()
 	{
 		Player.Reset();
-		Player.SetScreenSize(width, height);
 		Player.dataPath = folder;
-		Console.SetOut(log);
 		Scenes.Start();
+		// Boot has loaded the data; Main is not built yet.
+		Player.RunFrame();
+		if (config.Length > 0)
+		{
+			string text = Data.instance.GetText("config");
+			foreach (string row in config)
+			{
+				string key = row.Split('\t')[0];
+				text = Regex.Replace(text, "^" + Regex.Escape(key) + "\t.*$", row, RegexOptions.Multiline);
+			}
+			Data.instance.SetText("config", text);
+			Supersonic.ConfigHandler.Init(text);
+		}
 		Commands.Wait(1f);
 	}
 
@@ -28,9 +52,84 @@ public class Game : IDisposable
 	public void Restart()
 	{
 		Application.Quit();
-		Player.Reset();
-		Player.dataPath = folder;
-		Scenes.Start();
+		Start();
+	}
+
+	/// <summary>
+	/// Drags each loose piece that the screen lists from where it is picked up to its home.
+	/// </summary>
+	public static void DragPiecesHome()
+	{
+		Regex piece = new Regex(@"loose at \((-?\d+), (-?\d+)\) home \((-?\d+), (-?\d+)\)");
+		foreach (Match m in piece.Matches(Commands.Screen()))
+		{
+			float[] v = m.Groups.Cast<Group>().Skip(1).Select(g => float.Parse(g.Value, CultureInfo.InvariantCulture)).ToArray();
+			Commands.Drag(v[0], v[1], v[2], v[3]);
+		}
+	}
+
+	public static void ClosePopups()
+	{
+		for (int i = 0; i < 20 && Popup.comp.doingPopup; i++)
+		{
+			Commands.Tap(250f, 280f);
+			Commands.Wait(0.5f);
+		}
+	}
+
+	/// <summary>
+	/// Plays the first puzzle from the start screen, closes what it brings up, and starts the game
+	/// again, as a returning player.
+	/// </summary>
+	public void BeatFirstPuzzle()
+	{
+		Commands.Tap(0f, -180f);
+		Commands.Wait(3f);
+		DragPiecesHome();
+		Commands.Wait(2f);
+		ClosePopups();
+		Restart();
+	}
+
+	/// <summary>
+	/// Play, as a returning player; the first time on the map the tutorial about the newly opened
+	/// sections comes up, and is closed.
+	/// </summary>
+	public static void PlayIntoMap()
+	{
+		Commands.Tap(0f, -180f);
+		Commands.Wait(3f);
+		if (Tutorials.comp.doingTutorial)
+		{
+			TapButton("tutorialxbutton");
+			Commands.Wait(1f);
+		}
+	}
+
+	/// <summary>
+	/// Where a touch picks the map cell, from the map the screen shows.
+	/// </summary>
+	public static Vector2 MapCell(char column, int row)
+	{
+		string screen = Commands.Screen();
+		Match x = Regex.Match(screen, " " + column + @":(-?\d+)");
+		Match y = Regex.Match(screen, "map row +" + row + @" at y +(-?\d+)");
+		return new Vector2(float.Parse(x.Groups[1].Value), float.Parse(y.Groups[1].Value));
+	}
+
+	/// <summary>
+	/// Taps the named button where it is now.
+	/// </summary>
+	public static void TapButton(string name)
+	{
+		NuiControl button = NuiRoot.Descendants(Example.comp.root).First(c => c is NuiButton && c.name == name);
+		Commands.Tap(button.position.x, button.position.y);
+	}
+
+	public static void TapMapCell(char column, int row)
+	{
+		Vector2 at = MapCell(column, row);
+		Commands.Tap(at.x, at.y);
 		Commands.Wait(1f);
 	}
 

@@ -30,6 +30,17 @@ public class CBManager : MonoBehaviour
 		}
 	}
 
+	public bool IsRewardedVideoCached(string location)
+	{
+		return true;
+	}
+
+	public void ShowRewardedVideo(string location, Action onComplete)
+	{
+		Debug.Log("chartboost video played: " + location);
+		onComplete();
+	}
+
 	public void ShowInterstitial(string location, Action onComplete)
 	{
 		Debug.Log("chartboost interstitial shown: " + location);

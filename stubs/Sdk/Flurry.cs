@@ -1,4 +1,5 @@
 // Stand-in for the Flurry ads and analytics plug-in: a MonoBehaviour the host places in the Main scene.
+using System;
 using UnityEngine;
 
 public class FAAManager : MonoBehaviour
@@ -13,6 +14,17 @@ public class FAAManager : MonoBehaviour
 	public void LogEvent(string eventName)
 	{
 		Debug.Log("flurry event: " + eventName);
+	}
+
+	public bool IsRewardedAdReady()
+	{
+		return true;
+	}
+
+	public void ShowRewardedAd(Action onComplete)
+	{
+		Debug.Log("flurry video played");
+		onComplete();
 	}
 
 	public void RemoveAd(int adSpace)

@@ -1,6 +1,6 @@
 // Stand-in for the Google Play games services (sign-in, achievements lookup) and Google Play
 // billing (GoogleV2IAP) plug-ins. SocialGamingManager is a MonoBehaviour the host places in the
-// Main scene; sign-in succeeds.
+// Main scene; sign-in succeeds. Billing answers unpaid: only a test may make purchases pay.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -53,6 +53,22 @@ public class IAP
 
 public static class GoogleV2IAP
 {
+	/// <summary>
+	/// Unpaid unless a test sets this: then purchases are paid.
+	/// </summary>
+	public static bool testPurchasesPay = false;
+
+	public static void PurchaseProduct(string productId, Action<bool, string> onComplete)
+	{
+		Debug.Log("billing: purchase " + productId + (testPurchasesPay ? " paid" : " not paid"));
+		onComplete(testPurchasesPay, testPurchasesPay ? productId : "not paid");
+	}
+
+	public static void ConsumeProduct(string productId)
+	{
+		Debug.Log("billing: consumed " + productId);
+	}
+
 	public static void SetRestoreTransactionsCompletionHandler(Action<bool, IAP.TransactionList> handler)
 	{
 		Debug.Log("billing: restore handler set");

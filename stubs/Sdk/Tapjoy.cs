@@ -32,6 +32,12 @@ public class TJManager : MonoBehaviour
 		return isInitialised;
 	}
 
+	public void ShowPlacement(string placementName, Action onComplete)
+	{
+		Debug.Log("tapjoy video played: " + placementName);
+		onComplete();
+	}
+
 	public void RequestPlacement(string placementName, Action<bool, string> onComplete)
 	{
 		Debug.Log("tapjoy placement: " + placementName);

@@ -1,4 +1,5 @@
 // Stand-in for the Unity Ads manager: a MonoBehaviour the host places in the Main scene.
+using System;
 using UnityEngine;
 
 namespace Common
@@ -14,7 +15,18 @@ namespace Common
 			system = this;
 		}
 
-		public void Init()
+		public bool IsReady()
+	{
+		return isInitialised;
+	}
+
+	public void ShowRewardedAd(Action onComplete)
+	{
+		Debug.Log("unity ads video played");
+		onComplete();
+	}
+
+	public void Init()
 		{
 			Debug.Log("unity ads init");
 			isInitialised = true;

@@ -1,5 +1,6 @@
 // Stand-in for the Vungle video ads plug-in: VGLManager is a MonoBehaviour the host places in the
 // Main scene.
+using System;
 using UnityEngine;
 
 public class VGL
@@ -19,6 +20,17 @@ public class VGLManager : MonoBehaviour
 	void Awake()
 	{
 		system = this;
+	}
+
+	public bool IsAdAvailable()
+	{
+		return true;
+	}
+
+	public void PlayAd(Action onComplete)
+	{
+		Debug.Log("vungle video played");
+		onComplete();
 	}
 
 	public void Init(string userId, VGL.Gender gender)
