@@ -80,8 +80,8 @@ public static class Commands
 	}
 
 	/// <summary>
-	/// Each shown text and button on the screen with its position, then each jigsaw piece in play with the
-	/// point where a touch picks it up and the point where it belongs.
+	/// Each shown text and button on the screen with its position, then each jigsaw piece in play,
+	/// front to back, with the point where a touch picks it up and the point where it belongs.
 	/// </summary>
 	public static string Screen()
 	{
@@ -114,11 +114,17 @@ public static class Commands
 		}
 		if (grid.viewModeAim == 0f && grid.jigsawsize > 0 && grid.jigsawpiece[0].pc)
 		{
-			for (int y = 0; y < grid.jigsawsize; y++)
+			// Front to back: where pieces overlap, a touch picks the one listed first.
+			int[] order = new int[grid.jigsawsize * grid.jigsawsize];
+			for (int i = 0; i < order.Length; i++)
 			{
-				for (int x = 0; x < grid.jigsawsize; x++)
+				order[i] = i % grid.jigsawsize + i / grid.jigsawsize * 10;
+			}
+			Array.Sort(order, (a, b) => grid.jigsawpiece[a].zco.CompareTo(grid.jigsawpiece[b].zco));
+			foreach (int index in order)
+			{
 				{
-					Grid.jigsawPiece p = grid.jigsawpiece[x + y * 10];
+					Grid.jigsawPiece p = grid.jigsawpiece[index];
 					if (!p.pc || !p.pc.gameObject.activeSelf)
 					{
 						continue;

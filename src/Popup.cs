@@ -74,11 +74,22 @@ public class Popup : MonoBehaviour
 
 	readonly List<popupid> popupQueue = new List<popupid>();
 	/// <summary>
+	/// The quest text of each QUEST_BEATEN in the queue, as it was when queued: the next beaten
+	/// quest replaces Quests' text before the popup shows.
+	/// </summary>
+	readonly List<string> questTexts = new List<string>();
+	string questText;
+	/// <summary>
 	/// The popups the one showing was opened from, the latest last.
 	/// </summary>
 	readonly List<popupid> openedFrom = new List<popupid>();
 	readonly System.Action[] buttonActions = new System.Action[MAXBUTTONS];
 	int numButtons = 0;
+	/// <summary>
+	/// The last quest group whose reward has been given; those beaten before this start count.
+	/// </summary>
+	int rewardedQuestGroup = -1;
+	bool rewardVideoWatched = false;
 
 	static Popup m_component;
 
@@ -95,18 +106,26 @@ public class Popup : MonoBehaviour
 		m_component = this;
 	}
 
+	void Start()
+	{
+		rewardedQuestGroup = Quests.comp.findFirstNonCompleteQuestGroup() - 1;
+	}
+
 	/// <summary>
 	/// now puts the popup at the head of the queue, otherwise it waits at the tail.
 	/// </summary>
 	public void QueueAPopup(popupid id, bool now)
 	{
+		string text = id == popupid.QUEST_BEATEN ? Quests.comp.GetQuestInfoString() : null;
 		if (now)
 		{
 			popupQueue.Insert(0, id);
+			questTexts.Insert(0, text);
 		}
 		else
 		{
 			popupQueue.Add(id);
+			questTexts.Add(text);
 		}
 	}
 
@@ -115,7 +134,9 @@ public class Popup : MonoBehaviour
 		if (!doingPopup && popupQueue.Count > 0)
 		{
 			popupID = popupQueue[0];
+			questText = questTexts[0];
 			popupQueue.RemoveAt(0);
+			questTexts.RemoveAt(0);
 			doingPopup = true;
 			popupStatus = popupstatus.START;
 		}
@@ -137,6 +158,7 @@ public class Popup : MonoBehaviour
 
 		case popupstatus.DISMISS_POPUP:
 			popupContainer.hiddenRecursive = true;
+			rewardVideoWatched = false;
 			openedFrom.Clear();
 			Example.comp.updateTimeFlag = restartTimerFlag;
 			doingPopup = false;
@@ -186,7 +208,101 @@ public class Popup : MonoBehaviour
 				AddButton(Exchange.comp.PackAmount(coins, pack) + " " + Text(coins ? "coinsMess" : "tokensMess"), () => Exchange.comp.Buy(productId));
 			}
 			break;
+		case popupid.PLACE_A_PIECE:
+			bodyText.text = string.Format(Text("placeapieceMess"), PlayerProgress.getcostperreveal());
+			AddButton(Text("okMess"), () =>
+			{
+				PlayerProgress.setShowHintPopup();
+				processXButtonPress();
+			});
+			break;
+		case popupid.SPECIALS_ADVERT:
+			bodyText.text = Text("specialsMess");
+			if (PlayerProgress.GetCoinDoubler() == 0)
+			{
+				AddButton(Text("coindoublerMess"), () => Exchange.comp.Buy(Exchange.COINDOUBLER));
+			}
+			if (PlayerProgress.GetNoAdverts() == 0)
+			{
+				AddButton(Text("removeadsMess"), () => Exchange.comp.Buy(Exchange.REMOVEADS));
+			}
+			break;
+		case popupid.THEMED_SECTION_BEATEN:
+			string section = TextDataCreator.comp.getDifficultyString(Grid.comp.validGrids[0]);
+			bodyText.text = section;
+			AddButton(Text("tweetMess"), () =>
+			{
+				facebookposttype = 0;
+				Twitter.comp.PostTweet(string.Format(Text("tweetsectionMess"), section), 0);
+			});
+			AddButton(Text("continueMess"), () => ShowNext(popupid.SHOW_SECTION_REWARD));
+			break;
+		case popupid.SHOW_SECTION_REWARD:
+			int reward = TextDataCreator.comp.getSectionReward(Grid.comp.validGrids[0]);
+			int videoReward = PlayerProgress.GetVungleRewardScreenRewardTokens();
+			bodyText.text = string.Format(Text("sectionrewardMess"), reward);
+			AddButton(Text("collectMess"), () =>
+			{
+				PlayerProgress.GiveTokens(reward);
+				for (int i = 0; i < reward && i < 10; i++)
+				{
+					Tutorials.comp.GenerateACoin(0f, 180f, 1);
+				}
+				processXButtonPress();
+				Grid.comp.SetMapMode();
+			});
+			if (!rewardVideoWatched && VideoAdCascade.instance.IsVideoAvailable())
+			{
+				AddButton(string.Format(Text("rewardvideoMess"), videoReward), () =>
+				{
+					Main.rewardscreenrewardedad = true;
+					Main.rewardscreenrewardedadTokensToGive = videoReward;
+					VideoAdCascade.instance.ShowVideo();
+					rewardVideoWatched = true;
+					ShowNext(popupid.SHOW_SECTION_REWARD);
+				});
+			}
+			break;
+		case popupid.QUEST_BEATEN:
+			string quest = questText ?? Quests.comp.GetQuestInfoString();
+			bodyText.text = quest;
+			// Quest groups are beaten in order; a group of three just completed gives its reward.
+			int beatenGroup = Quests.comp.findFirstNonCompleteQuestGroup() - 1;
+			if (beatenGroup > rewardedQuestGroup)
+			{
+				int tokens = TextDataCreator.comp.getQuestReward(beatenGroup);
+				PlayerProgress.GiveTokens(tokens);
+				rewardedQuestGroup = beatenGroup;
+				bodyText.text += " " + string.Format(Text("questrewardMess"), tokens);
+			}
+			AddButton(Text("tweetMess"), () =>
+			{
+				facebookposttype = 1;
+				Twitter.comp.PostTweet(string.Format(Text("tweetquestMess"), quest), 1);
+			});
+			break;
+		case popupid.TROPHY_WORD_FOUND:
+			int trophy = PlayerProgress.GetLastTrophyFound();
+			bodyText.text = TextDataCreator.comp.getTrophyWordNoSpaces(trophy) + " - " + TextDataCreator.comp.GetTrophyCollectionName(trophy);
+			break;
+		case popupid.ACHIEVEMENT_X_SECTIONS_FOUND:
+		case popupid.ACHIEVEMENT_X_PIECES_SOLVED:
+		case popupid.ACHIEVEMENT_SPECIFICPUZZLE:
+		case popupid.ACHIEVEMENT_ROTATED:
+			Achievements.achievementData achievement = Achievements.comp.achievements[Achievements.comp.whichAchievement];
+			titleText.text = Text(achievement.title);
+			bodyText.text = Text(achievement.task1) + " " + Text(achievement.task2);
+			break;
 		}
+	}
+
+	/// <summary>
+	/// Shows the next popup of a sequence in the frame.
+	/// </summary>
+	void ShowNext(popupid id)
+	{
+		popupID = id;
+		popupStatus = popupstatus.START;
 	}
 
 	static string Text(string key)

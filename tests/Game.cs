@@ -56,13 +56,19 @@ public class Game : IDisposable
 	}
 
 	/// <summary>
-	/// Drags each loose piece that the screen lists from where it is picked up to its home.
+	/// Drags the front loose piece the screen lists from where it is picked up to its home, until
+	/// none is loose.
 	/// </summary>
 	public static void DragPiecesHome()
 	{
 		Regex piece = new Regex(@"loose at \((-?\d+), (-?\d+)\) home \((-?\d+), (-?\d+)\)");
-		foreach (Match m in piece.Matches(Commands.Screen()))
+		for (int i = 0; i < 120; i++)
 		{
+			Match m = piece.Match(Commands.Screen());
+			if (!m.Success)
+			{
+				return;
+			}
 			float[] v = m.Groups.Cast<Group>().Skip(1).Select(g => float.Parse(g.Value, CultureInfo.InvariantCulture)).ToArray();
 			Commands.Drag(v[0], v[1], v[2], v[3]);
 		}
@@ -131,6 +137,33 @@ public class Game : IDisposable
 		Vector2 at = MapCell(column, row);
 		Commands.Tap(at.x, at.y);
 		Commands.Wait(1f);
+	}
+
+	/// <summary>
+	/// Picks the map cell and starts its puzzle with the title box's tick.
+	/// </summary>
+	public static void OpenSection(char column, int row)
+	{
+		TapMapCell(column, row);
+		TapButton("titleboxtickButton");
+		Commands.Wait(3f);
+	}
+
+	/// <summary>
+	/// Where the screen says the piece is picked up and where it belongs.
+	/// </summary>
+	public static (Vector2 at, Vector2 home, bool placed) Piece(int row, int col)
+	{
+		Match m = Regex.Match(Commands.Screen(), "piece row " + row + " col " + col + @" rotation -?\d+ (\w+) at \((-?\d+), (-?\d+)\) home \((-?\d+), (-?\d+)\)");
+		Assert.True(m.Success);
+		Func<int, float> f = i => float.Parse(m.Groups[i].Value, CultureInfo.InvariantCulture);
+		return (new Vector2(f(2), f(3)), new Vector2(f(4), f(5)), m.Groups[1].Value == "placed");
+	}
+
+	public static void DragPieceHome(int row, int col)
+	{
+		var piece = Piece(row, col);
+		Commands.Drag(piece.at.x, piece.at.y, piece.home.x, piece.home.y);
 	}
 
 	public void Dispose()

@@ -101,6 +101,8 @@ public class MapTests
 			Assert.Equal(coins - 60, PlayerProgress.GetCoins());
 			Assert.Equal(tokens, PlayerProgress.GetTokens());
 			Assert.Equal(6, Grid.comp.jigsawsize);
+			// 6 to 8 pieces a side are cut from the medium detail slices.
+			Assert.Contains("/Medium/", Grid.comp.jp.transform.GetChild(0).GetChild(0).GetComponent<MeshFilter>().sharedMesh.name);
 		}
 	}
 

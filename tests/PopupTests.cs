@@ -15,19 +15,19 @@ public class PopupTests
 			Commands.Wait(3f);
 			Assert.True(Example.comp.updateTimeFlag);
 
-			Popup.comp.QueueAPopup(Popup.popupid.TROPHY_WORD_FOUND, false);
-			Popup.comp.QueueAPopup(Popup.popupid.QUEST_BEATEN, true);
+			Popup.comp.QueueAPopup(Popup.popupid.PLACE_A_PIECE, false);
+			Popup.comp.QueueAPopup(Popup.popupid.NOT_ENOUGH_COINS, true);
 			Commands.Frames(2);
-			Assert.Equal(Popup.popupid.QUEST_BEATEN, Popup.comp.popupID);
-			Assert.Contains("text \"Quest complete\"", Commands.Screen());
+			Assert.Equal(Popup.popupid.NOT_ENOUGH_COINS, Popup.comp.popupID);
+			Assert.Contains("text \"Not enough coins\"", Commands.Screen());
 			Assert.False(Example.comp.updateTimeFlag);
 
 			// The popup keeps touches from the board behind it.
 			Commands.Tap(0f, 300f);
-			Assert.Equal(Popup.popupid.QUEST_BEATEN, Popup.comp.popupID);
+			Assert.Equal(Popup.popupid.NOT_ENOUGH_COINS, Popup.comp.popupID);
 
 			Commands.Tap(250f, 280f);
-			Assert.Equal(Popup.popupid.TROPHY_WORD_FOUND, Popup.comp.popupID);
+			Assert.Equal(Popup.popupid.PLACE_A_PIECE, Popup.comp.popupID);
 			Commands.Tap(250f, 280f);
 			Assert.False(Popup.comp.doingPopup);
 			Assert.True(Example.comp.updateTimeFlag);

@@ -151,7 +151,9 @@ namespace UnityEngine
 			if ((typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject)) && File.Exists(file + ".mesh"))
 			{
 				GameObject prefab = new GameObject(Path.GetFileName(file), true);
-				prefab.AddComponent<MeshFilter>().sharedMesh = new Mesh();
+				Mesh mesh = new Mesh();
+				mesh.name = file;
+				prefab.AddComponent<MeshFilter>().sharedMesh = mesh;
 				prefab.AddComponent<MeshRenderer>();
 				return type == typeof(GameObject) ? prefab : prefab.GetComponent(type);
 			}
