@@ -100,7 +100,7 @@ public static class Commands
 			}
 			else if (c is NuiFlowingText && ((NuiFlowingText)c).text != string.Empty)
 			{
-				s.AppendLine("text \"" + ((NuiFlowingText)c).text + "\" " + at);
+				s.AppendLine("text \"" + ((NuiFlowingText)c).text.Replace("\n", " / ") + "\" " + at);
 			}
 			else if (c is NuiButton)
 			{
@@ -108,7 +108,7 @@ public static class Commands
 			}
 		}
 		Grid grid = Grid.comp;
-		if (grid.viewModeAim == 1f && grid.viewMode == 1f)
+		if (Example.gameStatus != 0 && grid.viewModeAim == 1f && grid.viewMode == 1f)
 		{
 			Map(s, grid);
 		}

@@ -26,7 +26,8 @@ public class Popup : MonoBehaviour
 		ACHIEVEMENT_X_PIECES_SOLVED,
 		ACHIEVEMENT_SPECIFICPUZZLE,
 		ACHIEVEMENT_ROTATED,
-		PROFILE_MENU
+		PROFILE_MENU,
+		HELP
 	}
 
 	public enum popupstatus
@@ -37,7 +38,7 @@ public class Popup : MonoBehaviour
 		DISMISS_POPUP
 	}
 
-	public const int MAXBUTTONS = 5;
+	public const int MAXBUTTONS = 6;
 
 	public bool doingPopup = false;
 	public bool doingQuestPopup = false;
@@ -159,6 +160,7 @@ public class Popup : MonoBehaviour
 		case popupstatus.DISMISS_POPUP:
 			popupContainer.hiddenRecursive = true;
 			rewardVideoWatched = false;
+			includehelpbutton = false;
 			openedFrom.Clear();
 			Example.comp.updateTimeFlag = restartTimerFlag;
 			doingPopup = false;
@@ -206,6 +208,59 @@ public class Popup : MonoBehaviour
 			{
 				string productId = Exchange.comp.PackProductId(coins, pack);
 				AddButton(Exchange.comp.PackAmount(coins, pack) + " " + Text(coins ? "coinsMess" : "tokensMess"), () => Exchange.comp.Buy(productId));
+			}
+			break;
+		case popupid.MAIN_GAME_PAUSE:
+			AddButton(Text("resumeMess"), processXButtonPress);
+			AddButton(Text("mainmenuMess"), () =>
+			{
+				menuFromPopup = true;
+				processXButtonPress();
+				Example.newGameStatus = 0;
+				FrontEnd.comp.fadeDir = 1f;
+				FrontEnd.comp.fadeVal = 0f;
+				FrontEnd.comp.puzzleBackgroundContainer.hiddenRecursive = true;
+			});
+			AddButton(Text("hintsMess") + " " + Text(PlayerProgress.Gethintson() ? "onMess" : "offMess"), () =>
+			{
+				PlayerProgress.Sethintson(PlayerProgress.Gethintson() ? 0 : 1);
+				ShowNext(popupid.MAIN_GAME_PAUSE);
+			});
+			AddButton(Text("musicMess") + " " + Text(Example.comp.musicVolume > 0f ? "onMess" : "offMess"), () =>
+			{
+				Example.comp.musicVolume = Example.comp.musicVolume > 0f ? 0f : 0.5f;
+				Music.instance.SetVolume();
+				PlayerProgress.SetMusicAndSfxVolume();
+				ShowNext(popupid.MAIN_GAME_PAUSE);
+			});
+			AddButton(Text("soundMess") + " " + Text(Example.comp.sfxVolume > 0f ? "onMess" : "offMess"), () =>
+			{
+				Example.comp.sfxVolume = Example.comp.sfxVolume > 0f ? 0f : 0.5f;
+				PlayerProgress.SetMusicAndSfxVolume();
+				ShowNext(popupid.MAIN_GAME_PAUSE);
+			});
+			if (includehelpbutton)
+			{
+				AddButton(Text("helpMess"), () => OpenFromThisPopup(popupid.HELP));
+			}
+			break;
+		case popupid.HELP:
+			bodyText.text = Text("helptextMess");
+			break;
+		case popupid.PROFILE_MENU:
+			Achievements.comp.getAchievementPerCent();
+			int won = 0;
+			foreach (int percent in Achievements.achievementPerCent)
+			{
+				won += percent == 100 ? 1 : 0;
+			}
+			bodyText.text = string.Format(Text("profilesectionsMess"), PlayerProgress.GetNumberOfSectionsCompleted()) + "\n" +
+				string.Format(Text("profiletimeMess"), PlayerProgress.getTimeString()) + "\n" +
+				string.Format(Text("profiletrophiesMess"), PlayerProgress.GetNumberOfTrophiesOwned()) + "\n" +
+				string.Format(Text("profileachievementsMess"), won, Achievements.achievementPerCent.Length);
+			for (int slot = 0; slot < 3; slot++)
+			{
+				bodyText.text += "\n" + Quests.comp.findNameofValidQuestforSlotNum(slot, false, false);
 			}
 			break;
 		case popupid.PLACE_A_PIECE:
@@ -414,12 +469,12 @@ public class Popup : MonoBehaviour
 			Sfx.instance.Play("selectletter");
 		};
 
-		// Five buttons of 240 x 80 (Button_A at 0.8), 90 apart.
+		// Six buttons of 240 x 60 (Button_A at 0.8 by 0.6), 70 apart.
 		for (int i = 0; i < MAXBUTTONS; i++)
 		{
 			int n = i;
-			actionButtons[i] = NuiButton.Create("popupButton" + i, blend, new Vector2(0f, 110f - i * 90f), "Button_A.png", "Button_A.png", -12f);
-			actionButtons[i].scale = new Vector2(0.8f, 0.8f);
+			actionButtons[i] = NuiButton.Create("popupButton" + i, blend, new Vector2(0f, 160f - i * 70f), "Button_A.png", "Button_A.png", -12f);
+			actionButtons[i].scale = new Vector2(0.8f, 0.6f);
 			actionButtons[i].downColour = Color.grey;
 			actionButtons[i].parent = popupContainer;
 			actionButtons[i].onTouchEnded += (NuiButton button, CustomTouch touch) =>
@@ -432,14 +487,20 @@ public class Popup : MonoBehaviour
 		}
 
 		// The visual styles 0 to 4, 115 apart, as Setvisualstyle places the tick.
-		styleContainer = NuiContainer.Create("styleContainer", new Vector2(0f, -260f));
+		styleContainer = NuiContainer.Create("styleContainer", new Vector2(0f, -270f));
 		styleContainer.parent = popupContainer;
 		string[] styles = { "Background_Aaf.png", "Background_Baf.png", "Background_Caf.png", "Background_Daf.png", "Background_Eaf.png" };
 		for (int i = 0; i < styles.Length; i++)
 		{
+			int n = i;
 			NuiButton style = NuiButton.Create("styleButton" + i, blend, new Vector2(-230f + i * 115f, 0f), styles[i], styles[i], -12f);
 			style.scale = new Vector2(0.25f, 0.15f);
 			style.parent = styleContainer;
+			style.onTouchEnded += (NuiButton button, CustomTouch touch) =>
+			{
+				Sfx.instance.Play("selectletter");
+				PlayerProgress.Setvisualstyle(n);
+			};
 		}
 		styleTick = NuiPicture.Create("styleTick", blend, new Vector2(-230f, 0f), "Button_Tick.png", -13f);
 		styleTick.parent = styleContainer;

@@ -132,6 +132,15 @@ public class Game : IDisposable
 		Commands.Tap(button.position.x, button.position.y);
 	}
 
+	/// <summary>
+	/// Taps the shown button labelled with the text.
+	/// </summary>
+	public static void TapLabel(string text)
+	{
+		NuiControl label = NuiRoot.Descendants(Example.comp.root).First(c => c.shown && c is NuiText && ((NuiText)c).text == text && c.parent is NuiButton);
+		Commands.Tap(label.parent.position.x, label.parent.position.y);
+	}
+
 	public static void TapMapCell(char column, int row)
 	{
 		Vector2 at = MapCell(column, row);

@@ -119,19 +119,19 @@ public class MapTests
 			Assert.True(PlayerProgress.IsThisPuzzleLocked(8 * 20 + 10));
 			Assert.Contains("Watch a video for a free token", Commands.Screen());
 
-			Commands.Tap(0f, 110f);
+			Game.TapLabel("Get tokens");
 			Assert.Equal(Popup.popupid.STORE_TOKENS, Popup.comp.popupID);
 			Commands.Tap(-250f, 280f);
 
 			// Two videos (AdvertsNeededToGetAToken) give a token; Vungle has the top priority.
-			Commands.Tap(0f, 20f);
+			Game.TapLabel("Watch a video for a free token");
 			Assert.False(Popup.comp.doingPopup);
 			Assert.Equal(0, PlayerProgress.GetTokens());
 			Popup.comp.doingPopup = true;
 			Popup.comp.popupStatus = Popup.popupstatus.START;
 			Popup.comp.popupID = Popup.popupid.NOT_ENOUGH_TOKENS;
 			Commands.Frames(2);
-			Commands.Tap(0f, 20f);
+			Game.TapLabel("Watch a video for a free token");
 			Assert.Equal(1, PlayerProgress.GetTokens());
 			Assert.Equal(4, PlayerProgress.GetNumFreeTokensFromWatchingAd());
 			Assert.Equal(2, Regex.Matches(game.log.ToString(), "vungle video played").Count);
@@ -164,14 +164,14 @@ public class MapTests
 			Assert.Contains("text \"600 coins\"", screen);
 
 			int coins = PlayerProgress.GetCoins();
-			Commands.Tap(0f, 110f);
+			Game.TapLabel("600 coins");
 			Assert.Equal(coins, PlayerProgress.GetCoins());
 			Assert.Contains("The purchase failed: not paid", Commands.Screen());
 
 			GoogleV2IAP.testPurchasesPay = true;
 			try
 			{
-				Commands.Tap(0f, 110f);
+				Game.TapLabel("600 coins");
 			}
 			finally
 			{

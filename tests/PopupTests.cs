@@ -46,7 +46,7 @@ public class PopupTests
 			Commands.Frames(2);
 			Assert.DoesNotContain("popupBackButton", Commands.Screen());
 
-			Commands.Tap(0f, 110f);
+			Game.TapLabel("Get coins");
 			Assert.Equal(Popup.popupid.STORE_COINS, Popup.comp.popupID);
 			Assert.Contains("popupBackButton", Commands.Screen());
 

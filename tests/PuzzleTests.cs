@@ -131,7 +131,7 @@ public class PuzzleTests
 			// The first reveal explains itself; its OK makes the next one place a piece for coins.
 			Game.TapButton("RevealButton");
 			Assert.Equal(Popup.popupid.PLACE_A_PIECE, Popup.comp.popupID);
-			Commands.Tap(0f, 110f);
+			Game.TapLabel("OK");
 			Assert.Equal(1, PlayerProgress.getShowHintPopup());
 			int coins = PlayerProgress.GetCoins();
 			Game.TapButton("RevealButton");
@@ -174,7 +174,7 @@ public class PuzzleTests
 			Game.OpenSection('K', 9);
 			Commands.Tap(-260f, -458f);
 			Game.TapButton("RevealButton");
-			Commands.Tap(0f, 110f);
+			Game.TapLabel("OK");
 			Game.TapButton("RevealButton");
 			Assert.Equal(Popup.popupid.NOT_ENOUGH_COINS, Popup.comp.popupID);
 			Assert.Equal(0, Commands.Screen().Split(" placed ").Length - 1);
@@ -191,7 +191,7 @@ public class PuzzleTests
 			Game.OpenSection('K', 9);
 			Commands.Tap(-260f, -458f);
 			Game.TapButton("RevealButton");
-			Commands.Tap(0f, 110f);
+			Game.TapLabel("OK");
 			Game.TapButton("RevealButton");
 			Commands.Wait(1f);
 			Assert.Equal(Popup.popupid.SPECIALS_ADVERT, Popup.comp.popupID);
@@ -202,7 +202,7 @@ public class PuzzleTests
 			GoogleV2IAP.testPurchasesPay = true;
 			try
 			{
-				Commands.Tap(0f, 110f);
+				Game.TapLabel("Coin doubler");
 			}
 			finally
 			{
@@ -229,15 +229,15 @@ public class PuzzleTests
 			Assert.Contains("text \"Complete 2 sections (1/2)\"", Commands.Screen());
 
 			int tokens = PlayerProgress.GetTokens();
-			Commands.Tap(0f, 110f);
+			Game.TapLabel("Tweet");
 			Assert.Contains("tweet: I have just completed Section J10!", game.log.ToString());
 			Assert.Equal(tokens + 2, PlayerProgress.GetTokens());
 
-			Commands.Tap(0f, 20f);
+			Game.TapLabel("Continue");
 			Assert.Equal(Popup.popupid.SHOW_SECTION_REWARD, Popup.comp.popupID);
-			Commands.Tap(0f, 20f);
+			Game.TapLabel("Watch a video for 2 more tokens");
 			Assert.Equal(tokens + 4, PlayerProgress.GetTokens());
-			Commands.Tap(0f, 110f);
+			Game.TapLabel("Collect");
 			Assert.Equal(tokens + 5, PlayerProgress.GetTokens());
 			Commands.Wait(2f);
 			Assert.Equal(1f, grid.viewModeAim);
