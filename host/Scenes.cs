@@ -112,7 +112,7 @@ public static class Scenes
 		Add<TapjoyAssistant>("TapjoyAssistant", tapjoy =>
 		{
 			tapjoy.placements = new List<TapjoyAssistant.Placement>();
-			foreach (string name in new[] { "AppLaunch", "MainMenu" })
+			foreach (string name in new[] { "AppLaunch", "RewardedVideo" })
 			{
 				TapjoyAssistant.Placement placement = new TapjoyAssistant.Placement();
 				placement.name = name;

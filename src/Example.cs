@@ -143,6 +143,8 @@ public class Example : MonoBehaviour
 		Quests.comp.ensureCurrentQuestsAreBeatable();
 
 		PlayerProgress.AdvancePromoOrSocial();
+		// A player who agrees to rate the game is not asked again.
+		RateThisApp.onRateNowOk += PlayerProgress.SetNoMoreRateThisApp;
 
 		CreateRenderers();
 		root = NuiRoot.Create("NuiRoot");

@@ -1,6 +1,8 @@
 // Stand-in for the Amazon mobile ads plug-in: AMAManager is a MonoBehaviour the host places in the
-// Main scene. Ads load at once and show at once.
+// Main scene. Ads load at once, a banner reporting it on the next frame as the network would, and
+// show at once.
 using System;
+using System.Collections;
 using UnityEngine;
 
 public class AMA
@@ -30,6 +32,12 @@ public class AMAManager : MonoBehaviour
 	{
 		Debug.Log("amazon banner shown");
 		isShowingBanner = true;
+		StartCoroutine(Report(onLoaded));
+	}
+
+	IEnumerator Report(Action<bool> onLoaded)
+	{
+		yield return null;
 		if (onLoaded != null)
 		{
 			onLoaded(true);

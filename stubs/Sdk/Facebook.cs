@@ -1,6 +1,8 @@
 // Stand-in for the Facebook SDK (FB.Init) and the Facebook Audience Network ads plug-in (FBAN):
-// a MonoBehaviour the host places in the Main scene. Ads load at once and show at once.
+// a MonoBehaviour the host places in the Main scene. Ads load at once, reporting it on the next
+// frame as the network would, and show at once.
 using System;
+using System.Collections;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -52,6 +54,12 @@ namespace Common
 		{
 			Debug.Log("facebook banner loaded: " + placementId);
 			m_loadedBanner = placementId;
+			StartCoroutine(Report(onLoaded));
+		}
+
+		IEnumerator Report(Action<bool> onLoaded)
+		{
+			yield return null;
 			if (onLoaded != null)
 			{
 				onLoaded(true);
@@ -66,7 +74,10 @@ namespace Common
 
 		public void RemoveBanner(string placementId)
 		{
-			Debug.Log("facebook banner removed: " + placementId);
+			if (isShowingBanner || m_loadedBanner != null)
+			{
+				Debug.Log("facebook banner removed: " + placementId);
+			}
 			isShowingBanner = false;
 			m_loadedBanner = null;
 		}

@@ -27,8 +27,13 @@ public class FAAManager : MonoBehaviour
 		onComplete();
 	}
 
+	readonly System.Collections.Generic.HashSet<int> m_removed = new System.Collections.Generic.HashSet<int>();
+
 	public void RemoveAd(int adSpace)
 	{
-		Debug.Log("flurry ad removed: " + adSpace);
+		if (m_removed.Add(adSpace))
+		{
+			Debug.Log("flurry ad removed: " + adSpace);
+		}
 	}
 }

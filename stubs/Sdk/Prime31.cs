@@ -44,7 +44,7 @@ namespace Prime31
 
 	public static class TwitterAndroid
 	{
-		static bool s_loggedIn;
+		internal static bool s_loggedIn;
 
 		public static void init(string consumerKey, string consumerSecret, string callbackUrlScheme)
 		{

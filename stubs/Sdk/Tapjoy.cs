@@ -1,6 +1,7 @@
-// Stand-in for the Tapjoy plug-in: a MonoBehaviour the host places in the Main scene. Placements
-// are available at once.
+// Stand-in for the Tapjoy plug-in: a MonoBehaviour the host places in the Main scene. A requested
+// placement is available at once, until it is shown.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class TJManager : MonoBehaviour
@@ -27,20 +28,24 @@ public class TJManager : MonoBehaviour
 		Debug.Log("tapjoy currency balance requested");
 	}
 
+	readonly HashSet<string> m_available = new HashSet<string>();
+
 	public bool IsPlacementAvailable(string placementName)
 	{
-		return isInitialised;
+		return m_available.Contains(placementName);
 	}
 
 	public void ShowPlacement(string placementName, Action onComplete)
 	{
 		Debug.Log("tapjoy video played: " + placementName);
+		m_available.Remove(placementName);
 		onComplete();
 	}
 
 	public void RequestPlacement(string placementName, Action<bool, string> onComplete)
 	{
 		Debug.Log("tapjoy placement: " + placementName);
+		m_available.Add(placementName);
 		if (onComplete != null)
 		{
 			onComplete(true, placementName);
