@@ -51,6 +51,7 @@ public class Game : IDisposable
 	/// </summary>
 	public void Restart()
 	{
+		Assert.Empty(Player.errors);
 		Application.Quit();
 		Start();
 	}
@@ -175,9 +176,13 @@ public class Game : IDisposable
 		Commands.Drag(piece.at.x, piece.at.y, piece.home.x, piece.home.y);
 	}
 
+	/// <summary>
+	/// Fails the test if the game threw in any callback.
+	/// </summary>
 	public void Dispose()
 	{
 		Console.SetOut(console);
 		Directory.Delete(folder, true);
+		Assert.Empty(Player.errors);
 	}
 }
