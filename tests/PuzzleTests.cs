@@ -224,6 +224,8 @@ public class PuzzleTests
 			Commands.Wait(2f);
 			Assert.Equal(2, PlayerProgress.GetStatusOfThisPuzzle(9 * 20 + 9));
 			Assert.Equal(Popup.popupid.THEMED_SECTION_BEATEN, Popup.comp.popupID);
+			// The solved picture is fetched for sharing; the stand-in has no network.
+			Assert.Contains("www: https://picture-host.example/images/j10.png", game.log.ToString());
 			Assert.Contains("text \"Section J10\" at (0, 200)", Commands.Screen());
 			// The quest banner: one of two sections.
 			Assert.Contains("text \"Complete 2 sections (1/2)\"", Commands.Screen());
