@@ -164,18 +164,26 @@ public class PuzzleTests
 		}
 	}
 
+	/// <summary>
+	/// A returning player's first reveal in K9, after the popup that explains it.
+	/// </summary>
+	static void RevealInK9(Game game)
+	{
+		game.BeatFirstPuzzle();
+		Game.PlayIntoMap();
+		Game.OpenSection('K', 9);
+		Commands.Tap(-260f, -458f);
+		Game.TapButton("RevealButton");
+		Game.TapLabel("OK");
+		Game.TapButton("RevealButton");
+	}
+
 	[Fact]
 	public void RevealWithoutTheCoinsOpensNotEnoughCoins()
 	{
 		using (Game game = new Game("InitialCoins\t0", "GiftCoins\t0"))
 		{
-			game.BeatFirstPuzzle();
-			Game.PlayIntoMap();
-			Game.OpenSection('K', 9);
-			Commands.Tap(-260f, -458f);
-			Game.TapButton("RevealButton");
-			Game.TapLabel("OK");
-			Game.TapButton("RevealButton");
+			RevealInK9(game);
 			Assert.Equal(Popup.popupid.NOT_ENOUGH_COINS, Popup.comp.popupID);
 			Assert.Equal(0, Commands.Screen().Split(" placed ").Length - 1);
 		}
@@ -186,13 +194,7 @@ public class PuzzleTests
 	{
 		using (Game game = new Game("CoinsToUseBeforeFirstDoublerAdvert\t10"))
 		{
-			game.BeatFirstPuzzle();
-			Game.PlayIntoMap();
-			Game.OpenSection('K', 9);
-			Commands.Tap(-260f, -458f);
-			Game.TapButton("RevealButton");
-			Game.TapLabel("OK");
-			Game.TapButton("RevealButton");
+			RevealInK9(game);
 			Commands.Wait(1f);
 			Assert.Equal(Popup.popupid.SPECIALS_ADVERT, Popup.comp.popupID);
 			string screen = Commands.Screen();
