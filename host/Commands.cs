@@ -123,23 +123,21 @@ public static class Commands
 			Array.Sort(order, (a, b) => grid.jigsawpiece[a].zco.CompareTo(grid.jigsawpiece[b].zco));
 			foreach (int index in order)
 			{
+				Grid.jigsawPiece p = grid.jigsawpiece[index];
+				if (!p.pc || !p.pc.gameObject.activeSelf)
 				{
-					Grid.jigsawPiece p = grid.jigsawpiece[index];
-					if (!p.pc || !p.pc.gameObject.activeSelf)
-					{
-						continue;
-					}
-					// Grid hit-tests 80 units above the piece's centre, in board units, which sit
-					// GridBoxOffset above the screen's. A piece partly off the screen is picked up
-					// by its edge; dragged from there to "home" it lands on its spot.
-					float offset = 80f - grid.GridBoxOffset;
-					float px = Math.Clamp(p.xco, -310f, 310f);
-					float py = Math.Clamp(p.yco + offset, -470f, 470f);
-					s.AppendLine(string.Format(CultureInfo.InvariantCulture,
-						"piece row {0} col {1} rotation {2:F0} {3} at ({4:F0}, {5:F0}) home ({6:F0}, {7:F0})",
-						p.pc.row, p.pc.col, p.rotation, p.lockedonboard ? "placed" : "loose",
-						px, py, p.aimxco + px - p.xco, p.aimyco + offset + py - p.yco - offset));
+					continue;
 				}
+				// Grid hit-tests 80 units above the piece's centre, in board units, which sit
+				// GridBoxOffset above the screen's. A piece partly off the screen is picked up
+				// by its edge; dragged from there to "home" it lands on its spot.
+				float offset = 80f - grid.GridBoxOffset;
+				float px = Math.Clamp(p.xco, -310f, 310f);
+				float py = Math.Clamp(p.yco + offset, -470f, 470f);
+				s.AppendLine(string.Format(CultureInfo.InvariantCulture,
+					"piece row {0} col {1} rotation {2:F0} {3} at ({4:F0}, {5:F0}) home ({6:F0}, {7:F0})",
+					p.pc.row, p.pc.col, p.rotation, p.lockedonboard ? "placed" : "loose",
+					px, py, p.aimxco + px - p.xco, p.aimyco + py - p.yco));
 			}
 		}
 		return s.ToString();

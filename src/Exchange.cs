@@ -182,22 +182,20 @@ public class Exchange : MonoBehaviour
 		}
 		for (int pack = 1; pack <= NUMPACKS; pack++)
 		{
-			int value = Supersonic.ConfigHandler.GetInt("CoinsPack" + pack, 2);
 			if (productId == PackProductId(true, pack))
 			{
 				int amount = PackAmount(true, pack);
 				PlayerProgress.SetCoins(PlayerProgress.GetCoins() + amount);
 				PlayerProgress.LogCoinsPurchase(amount);
-				PlayerProgress.AddtolifetimeIAPvalue(value);
+				PlayerProgress.AddtolifetimeIAPvalue(Supersonic.ConfigHandler.GetInt("CoinsPack" + pack, 2));
 				given = " +" + amount + " " + Supersonic.TextHandler.GetString("coinsMess");
 			}
-			value = Supersonic.ConfigHandler.GetInt("TokensPack" + pack, 2);
 			if (productId == PackProductId(false, pack))
 			{
 				int amount = PackAmount(false, pack);
 				PlayerProgress.GiveTokens(amount);
 				PlayerProgress.LogTokensPurchase(amount);
-				PlayerProgress.AddtolifetimeIAPvalue(value);
+				PlayerProgress.AddtolifetimeIAPvalue(Supersonic.ConfigHandler.GetInt("TokensPack" + pack, 2));
 				given = " +" + amount + " " + Supersonic.TextHandler.GetString("tokensMess");
 			}
 		}
@@ -206,6 +204,5 @@ public class Exchange : MonoBehaviour
 			GoogleV2IAP.ConsumeProduct(productId);
 		}
 		Popup.comp.bodyText.text = Supersonic.TextHandler.GetString("purchasedoneMess") + given;
-		Info.comp.UpDateVCText();
 	}
 }

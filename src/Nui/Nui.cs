@@ -32,7 +32,6 @@ public static class Nui
 /// </summary>
 public class CustomTouch
 {
-	public int fingerId;
 	public Vector2 position;
 	public TouchPhase phase;
 }

@@ -19,11 +19,12 @@ public class NuiControl
 	public Color colour = Color.white;
 	public readonly int created = ++s_created;
 
+	public bool hidden;
+	public bool disabled;
+	public bool locked;
+
 	NuiControl m_parent;
 	readonly List<NuiControl> m_children = new List<NuiControl>();
-	bool m_hidden;
-	bool m_disabled;
-	bool m_locked;
 
 	protected NuiControl(string name, NuiControlRenderer renderer, Vector2 position, float depth)
 	{
@@ -55,37 +56,19 @@ public class NuiControl
 		get { return m_children.AsReadOnly(); }
 	}
 
-	public bool hidden
-	{
-		get { return m_hidden; }
-		set { m_hidden = value; }
-	}
-
-	public bool disabled
-	{
-		get { return m_disabled; }
-		set { m_disabled = value; }
-	}
-
-	public bool locked
-	{
-		get { return m_locked; }
-		set { m_locked = value; }
-	}
-
 	public bool hiddenRecursive
 	{
-		set { SetRecursive(c => c.m_hidden = value); }
+		set { SetRecursive(c => c.hidden = value); }
 	}
 
 	public bool disabledRecursive
 	{
-		set { SetRecursive(c => c.m_disabled = value); }
+		set { SetRecursive(c => c.disabled = value); }
 	}
 
 	public bool lockedRecursive
 	{
-		set { SetRecursive(c => c.m_locked = value); }
+		set { SetRecursive(c => c.locked = value); }
 	}
 
 	void SetRecursive(System.Action<NuiControl> set)
@@ -99,7 +82,7 @@ public class NuiControl
 
 	public bool shown
 	{
-		get { return !m_hidden && (m_parent == null || m_parent.shown); }
+		get { return !hidden && (m_parent == null || m_parent.shown); }
 	}
 
 	public bool touchable
@@ -109,7 +92,7 @@ public class NuiControl
 
 	bool Enabled()
 	{
-		return !m_disabled && !m_locked && (m_parent == null || m_parent.Enabled());
+		return !disabled && !locked && (m_parent == null || m_parent.Enabled());
 	}
 
 	public float localPositionX

@@ -43,7 +43,6 @@ public class NuiRoot : NuiControl
 		foreach (Touch t in Input.touches)
 		{
 			CustomTouch touch = new CustomTouch();
-			touch.fingerId = t.fingerId;
 			touch.phase = t.phase;
 			touch.position = new Vector2(t.position.x / Screen.width * 2f - 1f, t.position.y / Screen.height * 2f - 1f);
 
