@@ -740,7 +740,7 @@ public class Titles : MonoBehaviour {
 		
 		     
 			// The selected rotation button is the locked one, and its label turns white.
-			if(!allowrotation)
+			if(rotationstate)
 			{
 			rotationOnButton.lockedRecursive = true;
 			rotationOffButton.lockedRecursive = false;			

@@ -80,7 +80,17 @@ public class MapTests
 		using (Game game = new Game("CostPerTimedChallenge\t60"))
 		{
 			game.BeatFirstPuzzle();
+			// E10 has rotation on by default: its replay shows On selected (locked).
+			PlayerProgress.OpenMiniPuzzle(9 * 20 + 4);
+			PlayerProgress.UpdateStatusOfThisPuzzle(4, 9, 2);
 			Game.PlayIntoMap();
+			Game.TapMapCell('E', 10);
+			Assert.True(Grid.comp.rotationonoff);
+			Assert.True(Titles.comp.rotationOnButton.locked);
+			Assert.False(Titles.comp.rotationOffButton.locked);
+			Commands.Pinch();
+			Commands.Wait(1f);
+
 			Game.TapMapCell('J', 10);
 			string screen = Commands.Screen();
 			Assert.Contains("text \"Replay puzzle\"", screen);
