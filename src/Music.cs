@@ -16,6 +16,7 @@ public class Music : MonoBehaviour {
 	private int _currentClipNum = 0;
 	private int _numClips = 0;
 	private float _volumeScale = 1;
+	private bool _halted = false;
 
 	void Awake () {
 		_instance = this;
@@ -58,9 +59,8 @@ public class Music : MonoBehaviour {
 	}
 
 	void Update () {
-		// Also fires when paused or stopped, so a Stop is followed by a new track on the next
-		// frame.
-		if (!_audioSource.isPlaying) {
+		// A track that ends is followed by a new one; after Pause or Stop, only Resume plays again.
+		if (!_halted && !_audioSource.isPlaying) {
 			PlayRandom();
 			// Waiting a frame lets the old clip be released after the new one is assigned.
 			StartCoroutine(UnloadUnusedAssets());
@@ -74,14 +74,17 @@ public class Music : MonoBehaviour {
 	}
 
 	public void Stop () {
+		_halted = true;
 		_audioSource.Stop();
 	}
 
 	public void Pause () {
+		_halted = true;
 		_audioSource.Pause();
 	}
 
 	public void Resume () {
+		_halted = false;
 		SetVolume();
 		_audioSource.Play();
 	}

@@ -194,6 +194,14 @@ public class SdkTests
 			Assert.Matches(@"play: Track\d at volume 0\n", game.log.ToString());
 			Commands.Tap(-260f, -458f);
 			Assert.Contains("sfx: Notification at volume 0.25", game.log.ToString());
+
+			// Paused music stays paused until it is resumed.
+			AudioSource music = Music.instance.GetComponent<AudioSource>();
+			Music.instance.Pause();
+			Commands.Wait(1f);
+			Assert.False(music.isPlaying);
+			Music.instance.Resume();
+			Assert.True(music.isPlaying);
 		}
 	}
 
