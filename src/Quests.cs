@@ -394,6 +394,7 @@ public class Quests : MonoBehaviour {
                 questdata[gnum * 3 + i].title = "extraquestMess";
                 questdata[gnum * 3 + i].M1 = 1;
                 questdata[gnum * 3 + i].M2 = 0;
+                PlayerProgress.SetHasBeatenQuest(gnum * 3 + i, 0);
             }
         }
     }

@@ -284,6 +284,29 @@ public class PuzzleTests
 	}
 
 	[Fact]
+	public void AQuestThatCanNoLongerBeDoneIsReplacedByAFreshOne()
+	{
+		using (Game game = new Game())
+		{
+			// Group 3's trophy quest, set to need 3 trophies, has 2 when the last of the 45 is owned.
+			Data.instance.SetText("WBJS_Quests", Data.instance.GetText("WBJS_Quests").Replace("quest12Mess\t1", "quest12Mess\t3"));
+			Quests.comp.setupQuests();
+			for (int quest = 0; quest < 9; quest++)
+			{
+				PlayerProgress.SetHasBeatenQuest(quest, 65535);
+			}
+			PlayerProgress.SetHasBeatenQuest(11, 2);
+			for (int trophy = 0; trophy < 45; trophy++)
+			{
+				PlayerProgress.SetPlayerOwnsTrophy(trophy);
+			}
+			Quests.comp.ensureCurrentQuestsAreBeatable();
+			Quests.comp.EventHappened(Quests.questType.COMPLETETHEMEDSECTION);
+			Assert.Equal(65535, PlayerProgress.GetHasPlayerBeatenQuests(11));
+		}
+	}
+
+	[Fact]
 	public void PlayingTimeAdvancesTimeQuestsButNotWhileAPopupIsUp()
 	{
 		using (Game game = new Game())

@@ -364,8 +364,7 @@ public class TextDataCreator : MonoBehaviour {
 				return false;
 			break;
 		case Quests.questType.FINDATROPHY:
-			// Compared against 50 trophies, though the tables hold 45.
-			numleft=50-PlayerProgress.GetNumberOfTrophiesOwned();
+			numleft=trophydata.Length-PlayerProgress.GetNumberOfTrophiesOwned();
 			if (numleft<required)
 				return false;
 			break;
