@@ -25,6 +25,8 @@ public class Twitter : UnityEngine.MonoBehaviour
 
 	private byte[] tweetImage;
 
+	private Coroutine tweetWaiting;
+
 	private static Twitter m_component = null;
 
 	public static Twitter comp
@@ -70,12 +72,11 @@ public class Twitter : UnityEngine.MonoBehaviour
 	{
 		this.iconImgWWW = new WWW(path);
 		yield return this.iconImgWWW;
-		this.iconImg = this.iconImgWWW.bytes;
 		Debug.Log("AW OUT getIconBytes" + this.iconImgWWW.error + "  " + Application.persistentDataPath);
-		// The image is saved to disk only when the download has no error; a failed download's
-		// bytes still stay in iconImg.
+		// The image is kept and saved to disk only when the download has no error.
 		if (string.IsNullOrEmpty(this.iconImgWWW.error))
 		{
+			this.iconImg = this.iconImgWWW.bytes;
 			File.WriteAllBytes(Application.persistentDataPath + "/iconImage.png", this.iconImg); 
 		}
 		yield break;
@@ -85,9 +86,9 @@ public class Twitter : UnityEngine.MonoBehaviour
 	{
 		this.puzzleImgWWW = new WWW(path);
 		yield return this.puzzleImgWWW;
-		this.puzzleImg = this.puzzleImgWWW.bytes;
 		if (string.IsNullOrEmpty(this.puzzleImgWWW.error))
 		{
+			this.puzzleImg = this.puzzleImgWWW.bytes;
 			File.WriteAllBytes(Application.persistentDataPath + "/puzzleImage.png", this.puzzleImg);
 		}
 		yield break;
@@ -100,7 +101,7 @@ public class Twitter : UnityEngine.MonoBehaviour
 		string path; 
 		
 		// Type 1 posts the quest icon, and any other type posts the puzzle image. Either may still
-		// be null if its download has not finished.
+		// be null if its download has not finished or has failed.
 		if (tweetType == 1)
 		{
 			this.tweetImage = this.iconImg;
@@ -117,10 +118,14 @@ public class Twitter : UnityEngine.MonoBehaviour
 		}
 		else
 		{
+			// Waits each frame until login completes, then posts. A new attempt replaces the waiting
+			// tweet, and a failed login drops it.
+			if (this.tweetWaiting != null)
+			{
+				base.StopCoroutine(this.tweetWaiting);
+			}
 			TwitterAndroid.showLoginDialog(false);
-			// Waits each frame until login completes, then posts. If the login never succeeds, the
-			// coroutine keeps polling.
-			base.StartCoroutine(this.tweetWhenLoggedIn(tweet, this.tweetImage));
+			this.tweetWaiting = base.StartCoroutine(this.tweetWhenLoggedIn(tweet, this.tweetImage));
 		}
 	}
 
@@ -145,6 +150,10 @@ public class Twitter : UnityEngine.MonoBehaviour
 
 	private void loginDidFailEvent(string error)
 	{
+		if (this.tweetWaiting != null)
+		{
+			base.StopCoroutine(this.tweetWaiting);
+		}
 	}
 
 	private void twitterInitializedEvent()

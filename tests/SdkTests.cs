@@ -97,6 +97,12 @@ public class SdkTests
 		using (Game game = new Game())
 		{
 			Assert.Contains("www: https://puzzle-images.example/images/questcompleted.png", game.log.ToString());
+			// A tweet whose login is refused does not go out with a later one.
+			Prime31.TwitterAndroid.testLoginRefused = true;
+			Popup.comp.facebookposttype = 1;
+			Twitter.comp.PostTweet("refused tweet", 1);
+			Commands.Frames(2);
+			Prime31.TwitterAndroid.testLoginRefused = false;
 			int tokens = PlayerProgress.GetTokens();
 			Popup.comp.facebookposttype = 0;
 			for (int i = 0; i < 5; i++)
@@ -104,7 +110,8 @@ public class SdkTests
 				Twitter.comp.PostTweet("section tweet " + i, 0);
 				Commands.Frames(2);
 			}
-			Assert.Equal(1, Count(game, "twitter login"));
+			Assert.Equal(1, Count(game, "twitter login\n"));
+			Assert.Equal(0, Count(game, "tweet: refused tweet"));
 			Assert.Equal(5, Count(game, @"tweet: section tweet \d \(0 bytes\)"));
 			// NumTokensForTweet 2 for the first of each cycle of NumTweetsForFreeToken (3) more.
 			Assert.Equal(tokens + 4, PlayerProgress.GetTokens());

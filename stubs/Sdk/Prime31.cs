@@ -1,5 +1,6 @@
 // Stand-in for the Prime31 Etcetera (toasts, notifications, review prompts) and Twitter plug-ins
-// for Android. Each call is logged; sign-in succeeds at once and posts succeed.
+// for Android. Each call is logged; sign-in succeeds at once (unless a test refuses it) and posts
+// succeed.
 using System;
 using UnityEngine;
 
@@ -46,6 +47,11 @@ namespace Prime31
 	{
 		internal static bool s_loggedIn;
 
+		/// <summary>
+		/// Sign-in succeeds unless a test sets this: then it is refused.
+		/// </summary>
+		public static bool testLoginRefused = false;
+
 		public static void init(string consumerKey, string consumerSecret, string callbackUrlScheme)
 		{
 			Debug.Log("twitter init");
@@ -58,7 +64,15 @@ namespace Prime31
 
 		public static void showLoginDialog(bool useExternalBrowserForAuthentication)
 		{
-			Debug.Log("twitter login");
+			Debug.Log("twitter login" + (testLoginRefused ? " refused" : ""));
+			if (testLoginRefused)
+			{
+				if (TwitterManager.loginFailedEvent != null)
+				{
+					TwitterManager.loginFailedEvent("refused");
+				}
+				return;
+			}
 			s_loggedIn = true;
 			if (TwitterManager.loginSucceededEvent != null)
 			{

@@ -93,6 +93,11 @@ namespace UnityEngine
 		{
 			return Player.StartCoroutine(this, routine);
 		}
+
+		public void StopCoroutine(Coroutine routine)
+		{
+			routine.m_done = true;
+		}
 	}
 
 	public sealed class Coroutine
