@@ -319,7 +319,8 @@ public class Grid: MonoBehaviour
 			gridbackgroundcolour.a=0f;
 		}
 
-		if (vstyle==4)
+		// Style 5 shares style 4's background picture, and its colours.
+		if (vstyle==4 || vstyle==5)
 		{
 			entercol.r=255f/255f;
 			entercol.g=220f/255f;

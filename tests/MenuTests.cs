@@ -54,6 +54,10 @@ public class MenuTests
 			Assert.Equal(0f, Example.comp.musicVolume);
 			Assert.Equal(1, PlayerProgress.Getvisualstyle());
 			Assert.False(PlayerProgress.Gethintson());
+
+			// Style 5, on style 4's picture, has style 4's text colour.
+			PlayerProgress.Setvisualstyle(5);
+			Assert.Equal(56f / 255f, Info.comp.RevealCoinText.colour.g, 3);
 		}
 	}
 
