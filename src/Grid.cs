@@ -2274,9 +2274,7 @@ public class Grid: MonoBehaviour
 				FrontEnd.comp.puzzleBackgroundContainer.hiddenRecursive = false;
 			}
 			
-			// Each fade starts from the aim of the last one and steps 3 per second, so a full fade
-			// takes about a third of a second.
-			viewMode=viewModeAim;
+			// Each fade steps 3 per second, so a full fade takes about a third of a second.
 			oldviewMode=viewMode;
 			viewMode-=Time.deltaTime*3f;
 			if (viewMode<viewModeAim)
@@ -2306,7 +2304,6 @@ public class Grid: MonoBehaviour
 				holdatstart=2f;
 			}
 			
-			viewMode=viewModeAim;
 			oldviewMode=viewMode;
 			viewMode+=Time.deltaTime*3f;
 			
