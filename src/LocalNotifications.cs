@@ -14,6 +14,8 @@ public class LocalNotifications : MonoBehaviour
 	void Awake ()
 	{
 		m_Instance = this;
+		// The id is kept in the prefs, so a restart can still cancel the last session's notification.
+		notificationID = PlayerPrefs.GetInt("notificationID", 0);
 	}
 	
 	void Start ()
@@ -38,6 +40,7 @@ public class LocalNotifications : MonoBehaviour
 	
 		// Keeps the returned id so CancelAll can remove this notification later.
 		notificationID = Prime31.EtceteraAndroid.scheduleNotification(secondsFromNow, "WBPC", alertText, alertText, "extradata", -1);
+		PlayerPrefs.SetInt("notificationID", notificationID);
 	}
 	
 	//Cancels any scheduled notification
@@ -48,6 +51,7 @@ public class LocalNotifications : MonoBehaviour
 		{
 			Prime31.EtceteraAndroid.cancelNotification(notificationID);
 			notificationID = 0;
+			PlayerPrefs.SetInt("notificationID", 0);
 		}
 	}
 	
