@@ -2386,6 +2386,18 @@ public class PlayerProgress : MonoBehaviour {
 		case 4:
 			secondsneeded = TimeToNewToken5;
 			break;
+		case 5:
+			secondsneeded = TimeToNewToken6;
+			break;
+		case 6:
+			secondsneeded = TimeToNewToken7;
+			break;
+		case 7:
+			secondsneeded = TimeToNewToken8;
+			break;
+		case 8:
+			secondsneeded = TimeToNewToken9;
+			break;
 		}
 		
 		DateTime myNow = DateTime.Now;
@@ -2603,13 +2615,12 @@ public class PlayerProgress : MonoBehaviour {
 		
 		if (Exchange.comp.AreCoinsOnSale () || Exchange.comp.AreTokensOnSale ()) 
 		{
-			int timeoffset = ( ( SaleEndDate + 1 ) * 24 * 60 * 60 );
+			// SaleEndDate is year, month and day as yyyymmdd; the sale runs to the end of that day.
+			DateTime saleEnd = new DateTime( SaleEndDate / 10000, SaleEndDate / 100 % 100, SaleEndDate % 100 ).AddDays( 1 );
 
 			DateTime myNow = DateTime.Now;
 			
-			var date2 = ( ( 10000 * myNow.Year + 100 * myNow.Month + myNow.Day )* 24 * 60 * 60 ) + myNow.TimeOfDay.Hours * 60* 60 + myNow.TimeOfDay.Minutes * 60 + myNow.TimeOfDay.Seconds;
-
-			timeoffset -= date2;
+			int timeoffset = (int)( saleEnd - myNow ).TotalSeconds;
 
 			timeoffset -= ( 1 * 60* 60 );
 
