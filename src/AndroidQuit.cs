@@ -53,6 +53,8 @@ public class AndroidQuit : MonoBehaviour
 				AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 				AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 				jo.Call<bool>("moveTaskToBack", true);
+				jo.Dispose();
+				jc.Dispose();
 			}
 
 			//If back button pressed on map screen go to splash screen (cog)

@@ -195,7 +195,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		protected readonly string m_className;
 
@@ -208,6 +208,10 @@ namespace UnityEngine
 		{
 			Debug.Log("java: " + m_className + "." + methodName + "(" + string.Join(", ", args) + ")");
 			return default(ReturnType);
+		}
+
+		public void Dispose()
+		{
 		}
 	}
 
