@@ -35,7 +35,18 @@ public class RateThisApp : MonoBehaviour
         m_Message = TextHandler.GetString("JSratethisappdescMess");
 
         // Opening the store from the review dialog counts as the player accepting to rate.
-        Prime31.EtceteraAndroidManager.askForReviewWillOpenMarketEvent += () => onRateNowOk();
+        Prime31.EtceteraAndroidManager.askForReviewWillOpenMarketEvent += HandleWillOpenMarket;
+    }
+
+    void OnDestroy()
+    {
+        NativeMessageHandler.onMessage -= HandleNativeMessage;
+        Prime31.EtceteraAndroidManager.askForReviewWillOpenMarketEvent -= HandleWillOpenMarket;
+    }
+
+    void HandleWillOpenMarket()
+    {
+        onRateNowOk();
     }
 
     public void RateNow()
