@@ -273,7 +273,7 @@ public class TextDataCreator : MonoBehaviour {
 	public bool getDefaultRotationAllowed(int puzzle)
 	{
 		int dif=DifficultyPerPuzzle[puzzle];
-		if (dif<100)
+		if (dif<=100)
 			return false;
 		return true;
 	}
@@ -519,7 +519,7 @@ public static class TextHandler
 		{
 			// Lines starting with // are comments in the text file.
 			if (t.StartsWith("//")) continue;
-			string[] s = t.Split(new char[] { '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+			string[] s = t.Split(new char[] { '\t' }, System.StringSplitOptions.None);
 			int sl = s.Length;
 			if (sl > 1)
 			{
@@ -577,7 +577,7 @@ public static class TextHandler
 		foreach (string t in text)
 		{
 			if (t.StartsWith("//")) continue;
-			string[] s = t.Split(new char[] { '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+			string[] s = t.Split(new char[] { '\t' }, System.StringSplitOptions.None);
 			int sl = s.Length;
 			if (sl > 1)
 			{
